@@ -36,6 +36,7 @@ public class Level : MonoBehaviour {
 				stars = 1;
 			}
 			PlayerPrefs.SetInt("Level" + GameData.currentLevel, stars);
+			Application.LoadLevelAdditive("Scene_Win");
 		}else{
 			GameObject.Find("Car").rigidbody.isKinematic = false;
 			pickups[num].gameObject.SetActive(true);

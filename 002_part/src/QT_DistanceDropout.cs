@@ -17,4 +17,8 @@ private float DistanceFromCamera = 50.0f;
 		rend = renderer;			//Only calling getvariable once 
 	}
 
+	void Update() {
+		rend.enabled = Vector3.Distance(tf.position, cam.position) <= DistanceFromCamera;
+	}
+
 }

@@ -24,10 +24,10 @@ public class TrafficLightTriggerControl : MonoBehaviour
 		if(other.gameObject.transform.root.gameObject.name == "Car")
 		{
 			// Entering with state 0 while light index 0 is lit, and not coming from a state-1
-			// trigger, costs 3 seconds of game time.
+			// trigger, costs 3 seconds of the countdown.
 			if (trafficLightState == 0 && Car.GetInstance().trafficLightState != 1 && trafficLight.currentLightIndex == 0)
 			{
-			GameData.gameTime -= 3;
+			HUD.timer -= 3;
 				Debug.Log("TrafficLightTrigger -> OnTriggerEnter : " + other.name);
 			}
 		        	
