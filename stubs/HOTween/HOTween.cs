@@ -93,7 +93,7 @@ namespace Holoville.HOTween
 		public static int Kill(object target)
 		{
 			foreach (var t in tweens)
-				if (t.target == target)
+				if ((object)t.target == target)
 					t.killed = true;
 			return tweens.RemoveAll(t => t.killed);
 		}
