@@ -207,8 +207,8 @@ public class CarControllerV1_3 : MonoBehaviour
             skidAudio.volume -= Time.deltaTime;
 
 
-        // This block runs after the reverse-braking block, so its brake torques replace the ones
-        // set there.
+        // While the handbrake is held its brake torques replace the reverse-braking ones; released,
+        // the rear wheels keep those.
         if (Input.GetButton("Jump"))
         {
             Wheel_RL.brakeTorque = Brake;
@@ -227,8 +227,6 @@ public class CarControllerV1_3 : MonoBehaviour
         }
         else
         {
-            Wheel_RL.brakeTorque = 0;
-            Wheel_RR.brakeTorque = 0;
             Wheel_FL.brakeTorque = 0;
             Wheel_FR.brakeTorque = 0;
 
