@@ -2,25 +2,30 @@
 // scripts find or reference, and plays the physics engine's part for the ambulance.
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public static class Scenes
 {
 	public static Collider carCollider;
 	static readonly List<GameObject> triggers = new List<GameObject>();
+	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
 
 	// A fresh world: no objects, the game's statics as at start, and every scene registered.
 	public static void Reset()
 	{
 		Host.Reset();
 		triggers.Clear();
-		foreach (var type in typeof(GameData).Assembly.GetTypes())
-		{
-			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!field.IsLiteral && !field.IsInitOnly)
-					field.SetValue(null, null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		if (initial.Count == 0)
+			foreach (var type in typeof(GameData).Assembly.GetTypes())
+			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						initial[field] = field.GetValue(null);
+			}
+		foreach (var field in initial)
+			field.Key.SetValue(null, field.Value);
 		Host.scenes["Scene_Title"] = Host.scenes["StartSurface"] = Title;
 		Host.scenes["ChooseLevel"] = ChooseLevel;
 		Host.scenes["Loading"] = Loading;
