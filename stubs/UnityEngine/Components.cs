@@ -52,7 +52,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -63,8 +62,7 @@ namespace UnityEngine
 			var d = direction / direction.magnitude;
 			if (origin.y < 0 || d.y >= 0 || origin.y / -d.y > distance)
 				return false;
-			hit.distance = origin.y / -d.y;
-			hit.point = origin + d * hit.distance;
+			hit.point = origin + d * (origin.y / -d.y);
 			return true;
 		}
 	}
