@@ -63,6 +63,16 @@ public class DrivingTests : World
 		Host.Step();
 		Assert.Equal(0f, c.Wheel_RL.brakeTorque);
 		Assert.Equal(1f, c.Wheel_RL.sidewaysFriction.stiffness);
+
+		// Front wheels keep their own sideways grip when the handbrake is off.
+		Scenes.Reset();
+		Application.LoadLevel("Scene_City");
+		Host.Step();
+		c = Ambulance();
+		c.Wheel_FL.sidewaysFriction = c.Wheel_FR.sidewaysFriction = new WheelFrictionCurve { stiffness = 2f };
+		Host.Step();
+		Assert.Equal(2f, c.Wheel_FR.sidewaysFriction.stiffness);
+		Assert.Equal(1f, c.Wheel_RR.sidewaysFriction.stiffness);
 	}
 
 	[Fact]

@@ -73,6 +73,14 @@ public class StreetTests : World
 		trigger.SendMessage("OnTriggerEnter", Scenes.carCollider);
 		Assert.Equal(timer - 3, HUD.timer);
 
+		// A root collider, such as the pedestrian's, passes through without a script error.
+		var stderr = System.Console.Error;
+		var errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
+		trigger.SendMessage("OnTriggerEnter", GameObject.Find("Stranger").GetComponent<Collider>());
+		System.Console.SetError(stderr);
+		Assert.Equal("", errors.ToString());
+
 		var obstacle = Find<ObstacleCarControl>("ObstacleCar");
 		trigger.SendMessage("OnTriggerEnter", GameObject.Find("Trigger").GetComponent<Collider>());
 		Assert.Equal(light.lightLeftTime, obstacle.waitForRedLightTime);

@@ -75,7 +75,7 @@ public class CarControllerV1_3 : MonoBehaviour
 
 
         defStiffness = Wheel_RL.sidewaysFriction.stiffness;
-        defStiffness2 = Wheel_RL.sidewaysFriction.stiffness;
+        defStiffness2 = Wheel_FL.sidewaysFriction.stiffness;
 
         defSteerAngle = SteerAngle;
 

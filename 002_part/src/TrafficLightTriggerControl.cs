@@ -35,8 +35,9 @@ public class TrafficLightTriggerControl : MonoBehaviour
 		}
 		
 		ObstacleCarControl otherCar = null;
-		// This expects the collider to have a parent transform.
-		otherCar = other.gameObject.transform.parent.GetComponent<ObstacleCarControl>();
+		// An obstacle car's trigger is a child of the car; a root collider has no car above it.
+		if (other.gameObject.transform.parent != null)
+			otherCar = other.gameObject.transform.parent.GetComponent<ObstacleCarControl>();
 		if ( otherCar != null && other.gameObject.name == "Trigger")
 		{
 				if (trafficLightState == 0 && otherCar.trafficLightState != 1 && trafficLight.currentLightIndex == 0)
