@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class DropOff : MonoBehaviour {
 
-	private bool pickedUp = false;
-	private float pickUpSpeed = 0.5f;
+	private bool droppedOff = false;
+	private float dropOffSpeed = 0.5f;
 	
 	private void OnTriggerStay(Collider _col){
-		if(!pickedUp){
+		if(!droppedOff){
 			// LAYER 12 is CAR COLLISION / CHARACTER WHEEL COLLIDER
 			if (_col.gameObject.layer == 12) {
 				// See if the car is no longer moving either forward or backward
-				if(_col.transform.parent.InverseTransformDirection(_col.transform.parent.rigidbody.velocity).z <= pickUpSpeed){
+				if(_col.transform.parent.InverseTransformDirection(_col.transform.parent.rigidbody.velocity).z <= dropOffSpeed){
 					// Together with the check above, this accepts only a forward speed in the
 					// range [-0.5, 0.5].
-					if(_col.transform.parent.InverseTransformDirection(_col.transform.parent.rigidbody.velocity).z >= -pickUpSpeed){
+					if(_col.transform.parent.InverseTransformDirection(_col.transform.parent.rigidbody.velocity).z >= -dropOffSpeed){
 						Drop();
 					}
 				}
@@ -36,14 +36,14 @@ public class DropOff : MonoBehaviour {
 			GameData.win = true;
 		}
 
-		pickedUp = true;
+		droppedOff = true;
 		GameObject.Find("Car").rigidbody.isKinematic = true;
 		GameObject.Find("Car").SendMessage("StartHospital");
 		GameData.droppingOff = false;
 
 		this.gameObject.SetActive(false);
 		// Reset after deactivating so the trigger works again when StartDropOff re-enables it.
-		pickedUp = false;
+		droppedOff = false;
 		GameData.hasPatient = false;
 	}
 }

@@ -17,10 +17,6 @@ public class FlashControlScale : MonoBehaviour
 
 	#endregion
 
-	#region Private Variables
-	private int i = 5;
-	#endregion
-
 
 	#region MonoBehaviour Functions
 	void Start()

@@ -26,7 +26,7 @@ public class Level : MonoBehaviour {
 			GameObject.Find("Car").rigidbody.isKinematic = true;
 			// Fraction of time left. For example 20/60 = 0.33 gives 3 stars and 15/60 = 0.25 gives
 			// 2. The result is saved under "Level" plus the level number.
-			float bonus = ((float)HUD.timer / (float)HUD.totalTimer);
+			float bonus = (float)HUD.timer / HUD.totalTimer;
 			print("HMM:"+bonus);
 			if(bonus >= 0.3f){
 				stars = 3;
